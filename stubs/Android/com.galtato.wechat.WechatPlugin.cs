@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Java side of the WeChat plugin (not the real plugin): WeChat is taken as
- * installed; each share prints what would be shared, then answers the listener object with OnResp
+ * installed unless the host says the device lacks it (installed); each share prints what would be shared, then answers the listener object with OnResp
  * "0" (success) through UnityPlayer.UnitySendMessage.
  */
 using System.IO;
@@ -13,6 +13,9 @@ namespace com.galtato.wechat
 		string appId;
 		string listener;
 
+		/// <summary>The stand-in's own setting: whether this device has WeChat.</summary>
+		public static bool installed = true;
+
 		public WechatPlugin() { }
 
 		public void InitObject(string appId, string listenerObjectName)
@@ -22,8 +25,8 @@ namespace com.galtato.wechat
 			EngineHost.Print("[WeChat plugin] init app " + appId + ", listener " + listenerObjectName);
 		}
 
-		public bool isWXAppInstalled() { return true; }
-		public bool isWXAppSupportApi() { return true; }
+		public bool isWXAppInstalled() { return installed; }
+		public bool isWXAppSupportApi() { return installed; }
 
 		public bool openWXApp()
 		{
