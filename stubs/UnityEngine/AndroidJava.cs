@@ -38,7 +38,6 @@ namespace UnityEngine
 		public void Call(string methodName, params object[] args) { Invoke(methodName, BindingFlags.Instance, args); }
 		public T Call<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, BindingFlags.Instance, args)); }
 		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, BindingFlags.Static, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, BindingFlags.Static, args)); }
 
 		public T GetStatic<T>(string fieldName)
 		{

@@ -40,7 +40,6 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
 		/// <summary>Destroys every scene object, clears input and time, and starts from a blank state.</summary>
 		public static void Reset()
@@ -58,7 +57,7 @@ namespace UnityEngine
 		public static void LoadScene(string name)
 		{
 			if (!scenes.TryGetValue(name, out Action builder)) throw new ArgumentException("Scene '" + name + "' is not registered.");
-			DestroyNow(objects.Where(g => g.transform.parent == null && !g.keep));
+			DestroyNow(objects.Where(g => g.transform.parent == null));
 			CurrentScene = name;
 			Print("[Engine] scene " + name + " loaded");
 			int first = objects.Count;

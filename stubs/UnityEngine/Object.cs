@@ -34,12 +34,6 @@ namespace UnityEngine
 		/// <summary>Takes effect at the end of the frame, as in Unity.</summary>
 		public static void Destroy(Object obj) { if (obj) EngineHost.destroyQueue.Add(obj); }
 
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go) go.keep = true;
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -64,7 +58,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelf = true, keep, asset;
+		internal bool activeSelf = true, asset;
 		public string tag = "Untagged";
 		public readonly Transform transform;
 
@@ -109,11 +103,9 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class { return components.FirstOrDefault(c => c is T && !c.destroyed) as T; }
 		public T[] GetComponents<T>() where T : class { return components.OfType<T>().ToArray(); }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 
 		/// <summary>Calls the named method, public or private, on every component of this object.</summary>
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
 		{
 			bool received = false;
@@ -166,7 +158,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 
 		internal virtual Component Copy() { return (Component)MemberwiseClone(); }
 	}

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return EngineHost.mouse; } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && EngineHost.downEdge; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && EngineHost.upEdge; }
-		public static bool GetMouseButton(int button) { return button == 0 && EngineHost.held; }
 	}
 
 	/// <summary>A box of size world units (one unless set) around its object's position.</summary>
