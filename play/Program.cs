@@ -53,10 +53,7 @@ public static class Program
 			EngineHost.RunFrames(1);
 			break;
 		case "click/2":
-			EngineHost.Press(new Vector2(Number(w[1]), Number(w[2])));
-			EngineHost.RunFrames(1);
-			EngineHost.Release();
-			EngineHost.RunFrames(1);
+			EngineHost.Tap(new Vector2(Number(w[1]), Number(w[2])));
 			break;
 		case "fire/2":
 		case "fire/3":

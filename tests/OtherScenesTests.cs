@@ -9,10 +9,7 @@ public class OtherScenesTests : GameTest
 		Load("Help_scene");
 		Frames(2);
 		Assert.True(Logged("[Analytics] screen Help"));
-		EngineHost.Press(new Vector2(320f, 900f));
-		Frames(1);
-		EngineHost.Release();
-		Frames(1);
+		EngineHost.Tap(new Vector2(320f, 900f));
 		Assert.False(Logged("[Animator]"));
 		Tap("Guid_back_button");
 		Assert.True(Bool("Guid_back_button", "ON_CLICK"));

@@ -46,10 +46,8 @@ public class WeChatTests : GameTest
 	/// <summary>Clicks the demo's GUI button whose rect starts at y on the 480x320 canvas.</summary>
 	static void Click(int y)
 	{
-		EngineHost.Press(new Vector2(Screen.width / 480f * 240, Screen.height - Screen.height / 320f * (y + 10)));
+		EngineHost.Tap(new Vector2(Screen.width / 480f * 240, Screen.height - Screen.height / 320f * (y + 10)));
 		Frames(1);
-		EngineHost.Release();
-		Frames(2);
 	}
 
 	[Fact]

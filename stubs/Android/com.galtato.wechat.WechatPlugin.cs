@@ -10,7 +10,6 @@ namespace com.galtato.wechat
 {
 	public class WechatPlugin
 	{
-		string appId;
 		string listener;
 
 		/// <summary>The stand-in's own setting: whether this device has WeChat.</summary>
@@ -20,7 +19,6 @@ namespace com.galtato.wechat
 
 		public void InitObject(string appId, string listenerObjectName)
 		{
-			this.appId = appId;
 			listener = listenerObjectName;
 			EngineHost.Print("[WeChat plugin] init app " + appId + ", listener " + listenerObjectName);
 		}

@@ -7,8 +7,6 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	Action<string> callback;
-
 	public string url { get; private set; }
 	public int marginLeft { get; private set; }
 	public int marginTop { get; private set; }
@@ -18,7 +16,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void Init(Action<string> cb)
 	{
-		callback = cb;
 		EngineHost.Print("[WebView] created (hidden)");
 	}
 

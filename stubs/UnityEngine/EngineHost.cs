@@ -113,9 +113,12 @@ namespace UnityEngine
 		public static void Release() { held = false; }
 
 		/// <summary>Presses and releases on the object's screen position, a frame each.</summary>
-		public static void Tap(GameObject go)
+		public static void Tap(GameObject go) { Tap(ScreenPointOf(go)); }
+
+		/// <summary>Presses and releases on a screen point, a frame each.</summary>
+		public static void Tap(Vector2 screenPoint)
 		{
-			Press(ScreenPointOf(go));
+			Press(screenPoint);
 			RunFrames(1);
 			Release();
 			RunFrames(1);
