@@ -182,10 +182,9 @@ public class MainSceneBase : MonoBehaviour
 
     /// <summary>
     /// Exp needed to finish each level, with index 0 as the floor of level 1. Level 1 runs 0 to 20,
-    /// level 2 runs 20 to 40, and so on. Two equal neighbours, like 240 and 240, would make the
-    /// gauge divide by zero.
+    /// level 2 runs 20 to 40, and so on; level 8, the last, runs 240 to 300 on the gauge.
     /// </summary>
-    private int[] ClearExp  = { 0, 20, 40, 60, 80, 140, 200, 240, 240, 300, 300, 300, 300, 300};
+    private int[] ClearExp  = { 0, 20, 40, 60, 80, 140, 200, 240, 300, 300, 300, 300, 300, 300};
 
     //追記
     private GameObject MSTutorialPopup;		//チュートリアル用のポップアップ
@@ -778,8 +777,6 @@ public class MainSceneBase : MonoBehaviour
             int MoveCharaRangeX = UnityEngine.Random.Range(MyDogMoveMinX, MyDogMoveMaxX);
             int MoveCharaRangeY = UnityEngine.Random.Range(MyDogMoveMinY, MyDogMoveMaxY);
 
-            MyObjMoveRangePos = new Vector2(MoveCharaRangeX, MoveCharaRangeY);
-
             // 2014/11/13 仕様変更 ギャルのところまであるいていく
             Vector2 traget_dog_pos = traget_obj.transform.position;
             Animator m_dog_ani = traget_obj.GetComponent<Animator>();
@@ -816,6 +813,8 @@ public class MainSceneBase : MonoBehaviour
                     }
                 }
             }
+
+            MyObjMoveRangePos = new Vector2(MoveCharaRangeX, MoveCharaRangeY);
 
             m_dog_ani.SetBool("R_WARK" , true);
             // The direction comes from the dog's current position compared with the target. Equal
@@ -876,8 +875,8 @@ public class MainSceneBase : MonoBehaviour
             // about once in 29 spawns.
             int rareRandemeNum = UnityEngine.Random.Range(1, 30);	//レアの出現確立を下げる
             if (rareRandemeNum == 1) {
-                int rareRandemeNum2 = UnityEngine.Random.Range(1, 10);
-                rareRandemeNum2 = 14;
+                // 1 to 14: 10 gives dog11, 14 gives dog10 and the rest give dog9.
+                int rareRandemeNum2 = UnityEngine.Random.Range(1, 15);
 
                 if (rareRandemeNum2 == 10) {
                     newEnemyDog = (GameObject)Instantiate(MSRareEnemy03Prefab);

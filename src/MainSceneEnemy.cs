@@ -215,14 +215,14 @@ public class MainSceneEnemy : MonoBehaviour {
 				string str1 = PlayerPrefs.GetString("NewGetCharaIds");
 				Debug.Log("str1:::"+str1);			
 
-				// "_" plus the name is stored only when the list is still empty.
+				// "_" plus the name is appended to the list.
 				if(str1.Length == 0){
 					str1 = str1 +"_" +name;
 					Debug.Log("str2:::"+str1);	
 
 					PlayerPrefs.SetString("NewGetCharaIds",str1);
 				}else{
-					PlayerPrefs.SetString("NewGetCharaIds",str1);
+					PlayerPrefs.SetString("NewGetCharaIds",str1 +"_" +name);
 				}
 			}
 

@@ -2,10 +2,10 @@
  * Drives one wandering character: each frame it drifts left toward a target that keeps moving,
  * drags a particle effect behind it, and ends itself when it reaches the catch zone, leaves the
  * screen or is let go. Dragging moves it under the pointer. Each drag frame has a 1-in-70 chance
- * of an escape once it is above y 2, which retags it "EscapeGog" so that Update sends it off to
- * the right. Every ending path sets girlsCount on the shared MainSceneBase to 0, switches that
- * object's timer animator and objects to their end state, and destroys the particle object. A
- * catch also stores which character was caught.
+ * of an escape once it is above y 2, which ends it and leaves a copy tagged "EscapeGog" that
+ * Update sends off to the right. Every ending path sets girlsCount on the shared MainSceneBase
+ * to 0, switches that object's timer animator and objects to their end state, and destroys the
+ * particle object. A catch also stores which character was caught.
  */
 using UnityEngine;
 
@@ -259,6 +259,7 @@ public class MainSceneGirl : MonoBehaviour {
 		if( i == 0 && girl_now_pos.y > 2f){
 			this.tag = "EscapeGog";
 			this.active = false;
+			Destroy(this.gameObject);
 			ParticleObj.particleSystem.Stop();
 			Destroy(ParticleObj);
 			Destroy(main_scene_base.MSHuntBoxObj);

@@ -14,6 +14,8 @@ public class MainRulesTests : MainTest
 		Assert.False(Bool("MSCLevelupAnime", "IS_LEVELUP"));
 		Play(1, 8, 240);
 		Assert.False(Bool("MSCLevelupAnime", "IS_LEVELUP"));
+		Play(1, 8, 270);
+		Assert.True(Bool("MSExpGauge", "IS_LEVELUP50"));
 		Play(1, 2, 40);
 		Assert.True(Bool("MSCLevelupAnime", "IS_LEVELUP"));
 		Fire("MSCLevelupAnime", "finish");
@@ -63,6 +65,14 @@ public class MainRulesTests : MainTest
 		Away(3);
 		Play();
 		Assert.Equal(7, Dogs().Length);
+		// A rare dog is one spawn in 29; all three rare kinds come.
+		var rare = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 150 && rare.Count < 3; i++) {
+			PlayerPrefs.SetInt("EnemysCount", 15);
+			Play();
+			foreach (GameObject dog in Dogs()) if (dog.name == "dog9" || dog.name == "dog10" || dog.name == "dog11") rare.Add(dog.name);
+		}
+		Assert.Equal(3, rare.Count);
 	}
 
 	[Fact]
@@ -78,6 +88,18 @@ public class MainRulesTests : MainTest
 		GameObject runner = Girl();
 		Assert.Equal("EscapeGog", runner.tag);
 		Frames(20);
+		Assert.False(runner);
+		// Held above y 2, she may slip away: the copy runs off and the one held is gone.
+		girl = NewGirl();
+		EngineHost.Press(EngineHost.ScreenPointOf(girl));
+		Frames(1);
+		To(0f, 4f);
+		for (int i = 0; i < 2000 && girl.tag != "EscapeGog"; i++) Frames(1);
+		Frames(1);
+		Assert.False(girl);
+		EngineHost.Release();
+		runner = Girl();
+		Frames(60);
 		Assert.False(runner);
 		girl = NewGirl();
 		EngineHost.Press(EngineHost.ScreenPointOf(girl));

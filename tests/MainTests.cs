@@ -132,6 +132,9 @@ public class MainTests : MainTest
 		Frames(150);
 		Assert.False(dogs[0]);
 		Assert.True(dogs[1]);
+		dogs[1].name = "dog2";
+		EngineHost.Tap(dogs[1]);
+		Assert.Equal("_" + dogs[0].name + "_dog2", PlayerPrefs.GetString("NewGetCharaIds"));
 		Assert.False(Logged("[Engine] exception"));
 	}
 
