@@ -36,7 +36,7 @@ public class MoreGame : MonoBehaviour {
 		enabledHide = false;
 		CheckDeviceAndLanguage();
 
-        if (webview != null) webview = null; // workaround webview > close webview > open again
+        if (webview != null) { Destroy(webview.gameObject); webview = null; } // workaround webview > close webview > open again
 
         if (webview == null && Application.internetReachability != NetworkReachability.NotReachable) {
             webview = new GameObject("WebViewObject").AddComponent<WebViewObject>();

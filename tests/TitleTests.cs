@@ -103,6 +103,8 @@ public class TitleTests : GameTest
 			Tap("CloseBtn");
 			Assert.True(Logged("[WebView] hidden: http://apps.example/applist/android.html"));
 			Assert.False(Find("WebviewGUI").activeInHierarchy);
+			Fire("Main_others_button", "TSBtRecommendFinish");
+			Assert.Single(EngineHost.Live(), g => g.name == "WebViewObject");
 		} finally {
 			CultureInfo.CurrentUICulture = culture;
 		}
