@@ -79,7 +79,7 @@ public class WeChatBinding {
 		Debug.Log("WeChat Share Gif Content");
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			GetWechatJavaObject().Call("shareNonGifContent", thumbnailPath, contentPath, timeline);
+			GetWechatJavaObject().Call("shareGifContent", thumbnailPath, contentPath, timeline);
 		}
 	}
 	#endregion Share

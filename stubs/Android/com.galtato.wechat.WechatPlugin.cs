@@ -67,6 +67,11 @@ namespace com.galtato.wechat
 			Share(timeline, "emoticon, thumbnail " + FileInfo(thumbnailPath) + ", content " + FileInfo(contentPath));
 		}
 
+		public void shareGifContent(string thumbnailPath, string contentPath, bool timeline)
+		{
+			Share(timeline, "animated emoticon, thumbnail " + FileInfo(thumbnailPath) + ", content " + FileInfo(contentPath));
+		}
+
 		void Share(bool timeline, string what)
 		{
 			EngineHost.Print("[WeChat plugin] shares to " + (timeline ? "timeline" : "chat") + ": " + what);
