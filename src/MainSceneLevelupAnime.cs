@@ -10,7 +10,7 @@ public class MainSceneLevelupAnime : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		main_scene_base = GameObject.Find("GameManager").GetComponent <MainSceneBase>();;
+		main_scene_base = GameObject.Find("GameManager").GetComponent <MainSceneBase>();
 	}
 	
 	// Update is called once per frame
