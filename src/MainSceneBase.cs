@@ -234,8 +234,6 @@ public class MainSceneBase : MonoBehaviour
         MSGirlsTimeLoop.SetActiveRecursively(false);
         MSGirlsTimeEnd.SetActiveRecursively(false);
 
-        string last_time_str = PlayerPrefs.GetString("last_touch_now");	// 最後に触った時間
-
         /* -------------------------------------------------------
          * 前回触った時間からここまでの間の分で敵を生み出す
          * ------------------------------------------------------*/
@@ -318,7 +316,6 @@ public class MainSceneBase : MonoBehaviour
          * ------------------------------------------------------*/
         System.DateTime prev_dt = new System.DateTime (1978, 7, 24);
 
-        string last_time_str = PlayerPrefs.GetString("last_touch_now");
         DateTime nowDate = System.DateTime.Now;
         var timeSpan = nowDate - prev_dt;
         int prev_mitutes = (int)timeSpan.TotalMinutes;
@@ -412,7 +409,7 @@ public class MainSceneBase : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0)) {
             Vector3 pw = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Collider2D col = Physics2D.OverlapPoint((Vector2)pw);
+            Collider2D col = Physics2D.OverlapPoint(pw);
 
             if (col) {
                 GameObject obj = col.transform.gameObject;

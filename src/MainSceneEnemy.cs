@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.InteropServices;
 using Random = UnityEngine.Random;
 
 
@@ -75,8 +74,6 @@ public class MainSceneEnemy : MonoBehaviour {
 			if(pos.x >= 0.9719248f && pos.x <= 3.393685f && pos.y >= 6.111475f && pos.y <= 8.157464f){
 				Destroy(ParticleObj);
 			}
-			Vector2 direction;
-
 			float distance_x; 
 			if(particle_start_pos.x > mychara_pos.x){
 				distance_x = particle_start_pos.x - mychara_pos.x;
@@ -124,27 +121,22 @@ public class MainSceneEnemy : MonoBehaviour {
 		if(IsAlive){
 			int allow_to_run = Random.Range(0,4);
 			int anim_random = Random.Range(0,4);
-			bool R_WALK = false;
 			if(now_pos_view.x < -12){
 				target.x += rx;
-				R_WALK = true;
 				anim.SetBool("R_WALK",false);
 			}
 
 			if(now_pos_view.x > 12){
 				target.x -= rx;
-				R_WALK = true;
 				anim.SetBool("R_WALK",false);
 			}
 
 			if(now_pos_view.y < -3.4f){
 				target.y += ry;
-				R_WALK = true;
 			}
 
 			if(now_pos_view.y > 5.5f){
 				target.y -= ry;
-				R_WALK = true;
 			}
 
 			if(main_scene_base.IsFever){
@@ -202,7 +194,7 @@ public class MainSceneEnemy : MonoBehaviour {
 			my_dog_love_point = 1;
 			PlayerPrefs.SetInt("UserCharaExp",my_exp+my_dog_love_point);
 			
-			ParticleObj = (GameObject)Instantiate(Resources.Load("Prefabs/ATK-Particle")as GameObject);
+			ParticleObj = (GameObject)Instantiate(Resources.Load("Prefabs/ATK-Particle"));
 			if(ParticleObj != null){
 				ParticleObj.transform.position = now_pos;
 				particle_start_pos = now_pos;

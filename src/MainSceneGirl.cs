@@ -77,9 +77,6 @@ public class MainSceneGirl : MonoBehaviour {
 		
 		girl_now_pos = this.transform.position;
 		
-		//カメラポジションを計算
-		Vector2 cameraPos = Camera.main.WorldToViewportPoint(this.transform.position);
-		
 		// Random.value lies in [0,1], so target.x drops by 0.5 per frame on average and the
 		// character keeps heading left. Escaping characters skip this step because their target is
 		// fixed below.
@@ -286,7 +283,7 @@ public class MainSceneGirl : MonoBehaviour {
 			Vector2 pos = new Vector2();
 			pos.x = girl_now_pos.x;
 			pos.y = girl_now_pos.y;
-			ParticleObj.transform.position = (Vector3)pos;
+			ParticleObj.transform.position = pos;
 			ParticleObj.particleSystem.Play();
 		}
 	}
@@ -299,7 +296,7 @@ public class MainSceneGirl : MonoBehaviour {
 		Vector2 pos = new Vector2();
 		pos.x = girl_now_pos.x;
 		pos.y = girl_now_pos.y-0.5f;
-		ParticleObj.transform.position = (Vector3)pos;
+		ParticleObj.transform.position = pos;
 		ParticleObj.renderer.sortingLayerName = "GUI";
 		ParticleObj.renderer.sortingOrder = -1;
 		ParticleObj.particleSystem.Play();

@@ -52,18 +52,15 @@ public class Me {
 	}
 
 	public int GetCollectionDogsByPPrefs(string name){
-		int i = PlayerPrefs.GetInt(name);
-		return i;
+		return PlayerPrefs.GetInt(name);
 	}
 	
 		
 	public string GetUuId() {
-		string str = PlayerPrefs.GetString("Uuid");
-		return str;
+		return PlayerPrefs.GetString("Uuid");
 	}
 	public string GetDeviceToken() {
-		string str = PlayerPrefs.GetString("DeviceToken");
-		return str;
+		return PlayerPrefs.GetString("DeviceToken");
 	}
 	
 	
@@ -79,8 +76,7 @@ public class Me {
 		SetUserCharaExp (0);
 		
 		//UUIDを作って記録
-		System.Guid gu = System.Guid.NewGuid();
-		string s = gu.ToString();
+		string s = System.Guid.NewGuid().ToString();
 		Debug.Log("_uuid:::::::"+s);
 		SetUuid (s);
 	}

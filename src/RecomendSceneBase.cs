@@ -26,14 +26,12 @@ public class RecomendSceneBase : MonoBehaviour {
 		int baseFont = 13;
 		// Font size scales linearly with width from 13 at 480 pixels. On a 720-pixel-wide screen
 		// the ratio is 1.5 and the size is 19 after truncation.
-		float l = (float)(Screen.width/baseW );
+		float l = Screen.width/baseW;
 		int fontSize = (int)(baseFont * l);
 		Site1Desc.fontSize = fontSize;
 		Site2Desc.fontSize = fontSize;
 		Site3Desc.fontSize = fontSize;
 		Site4Desc.fontSize = fontSize;
-		
-		float scaleRate = (float)fontSize/(float)baseFont;
 		
 		
 		Site1Desc.text ="今ノリに乗ってる大人気俳優「斎藤工」くんと\n恋愛できちゃう!?\n【恋のシナリオ〜斎藤工と秘密の恋〜】\n女性向け乙女・恋愛シミュレーションゲーム\nドラマや映画などでひっぱりだこの斎藤工くんと\n秘密裏に恋をする―― ";
