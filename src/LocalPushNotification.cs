@@ -103,6 +103,6 @@ public class LocalPushNotification : MonoBehaviour
             nativeObj = new AndroidJavaObject("com.galtato.localpush.AlarmReceiver");
         }
         Debug.LogError("RandomPush");
-        nativeObj.CallStatic("startAlarm", PRODUCT_NAME, PRODUCT_NAME, content, sec , 2);
+        nativeObj.CallStatic("startAlarm", PRODUCT_NAME, PRODUCT_NAME, content, sec , (int)PUSH_REQUEST_CODE.FULL);
     }
 }
