@@ -12,7 +12,7 @@ public class AfterAnimeProc : MonoBehaviour
 	private GameObject moreGame ;
 	private MainSceneBase main_scene_base ;
 	private	HelpSceneBase help_scene_base ;
-	private RecomendSceneBase recoment_scene_base ;
+	private RecomendSceneBase recomend_scene_base ;
 	// Use this for initialization
 	void Awake ()
 	{
@@ -27,7 +27,7 @@ public class AfterAnimeProc : MonoBehaviour
 		// just leaves that field null.
 		main_scene_base = GameObject.Find("GameManager").GetComponent<MainSceneBase>();	
 		help_scene_base = GameObject.Find("GameManager").GetComponent<HelpSceneBase>();	
-		recoment_scene_base = GameObject.Find("GameManager").GetComponent<RecomendSceneBase>();	
+		recomend_scene_base = GameObject.Find("GameManager").GetComponent<RecomendSceneBase>();	
 	}
 	
 	// Update is called once per frame
@@ -172,7 +172,7 @@ public class AfterAnimeProc : MonoBehaviour
 	void RSBackBtFinish()
 	{
 		// The back button here returns to Main_scene, not to Title_scene.
-		Animator playerAnime = recoment_scene_base.RSBackBt.GetComponent<Animator>();	
+		Animator playerAnime = recomend_scene_base.RSBackBt.GetComponent<Animator>();	
 		playerAnime.SetBool("ON_CLICK",false);	
 		Application.LoadLevel("Main_scene");
 	}

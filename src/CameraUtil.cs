@@ -17,26 +17,26 @@ public class CameraUtil : MonoBehaviour {
 
 		float new_ratio = 0f;
 
-		float orthgraphicsize = 8.7f;
+		float orthographic_size = 8.7f;
 
 		// Bands are tested from the top: at least 1.77 gives 10.3, then 9.9, 9.6 and 9.3 down to
 		// 1.6; below 1.6 the size stays 8.7. For example, 1920x1080 gives 1.778, so the size is
 		// 10.3.
 		if(screen_ratio >= 1.77)
 		{
-			orthgraphicsize = 10.3f; 
+			orthographic_size = 10.3f; 
 		}
 		else if((screen_ratio < 1.78) && (screen_ratio >= 1.71))
 		{
-			orthgraphicsize = 9.9f; 
+			orthographic_size = 9.9f; 
 		}
 		else if((screen_ratio < 1.71) && (screen_ratio >= 1.67))
 		{
-			orthgraphicsize = 9.6f; 
+			orthographic_size = 9.6f; 
 		}
 		else if((screen_ratio < 1.67) && (screen_ratio >= 1.6))
 		{
-			orthgraphicsize = 9.3f; 
+			orthographic_size = 9.3f; 
 		}
 		
 		// On a 2340x1080 screen the ratio is 2.167, so new_ratio is 1.775/2.167 = 0.819 and the
@@ -46,7 +46,7 @@ public class CameraUtil : MonoBehaviour {
 		// camera is this object's Camera component, the same one as MainCamera.
 		camera.orthographic = true;
 		
-		MainCamera.orthographicSize = orthgraphicsize ;
+		MainCamera.orthographicSize = orthographic_size ;
 		MainCamera.rect = new Rect(0f , (1 - new_ratio) * 0.5f , 1f , new_ratio);
 		
 		Destroy(this);

@@ -16,7 +16,7 @@ public class MainSceneBase : MonoBehaviour
     /// <summary>
     /// Fever length in seconds.
     /// </summary>
-    private const float ferver_start_time = 15f;		//Feverになる基本時間
+    private const float fever_start_time = 15f;		//Feverになる基本時間
     /// <summary>
     /// x range used for enemies made for time away (kind 1).
     /// </summary>
@@ -31,7 +31,7 @@ public class MainSceneBase : MonoBehaviour
     public const int minWait = 60;
     public const int maxWait = 120;
 
-    private int socail_kind = 1;
+    private int social_kind = 1;
 
     /// <summary>
     /// Divisor of frame time, so a higher value is slower.
@@ -49,7 +49,7 @@ public class MainSceneBase : MonoBehaviour
     private float EnemyCreateTime;		//敵の出現
     private float remainingTime;		//敵の出現残り時間
 
-    private float ferver_time;		//Feverの残り時間
+    private float fever_time;		//Feverの残り時間
 
     /// <summary>
     /// Seconds of attack pause after each kill.
@@ -71,7 +71,7 @@ public class MainSceneBase : MonoBehaviour
 
     private int before_gauge_anime_no;		//LevelUpのアニメーション番号（実行したら種類に応じて止まる）
 
-    private MainSceneBGM main_scence_bgm;
+    private MainSceneBGM main_scene_bgm;
 
 //	追記ここから
     public bool IsEnemyAtk = false;		//自分犬が攻撃できるかできないか
@@ -154,7 +154,7 @@ public class MainSceneBase : MonoBehaviour
     public GameObject MSGirlsTimeEnd;
 
     public MoreGame moreGame;
-    private GameObject status_cahar_obj;
+    private GameObject status_chara_obj;
     private GameObject alert_obj;
     public GameObject marriage_img_obj;
     private float popup_time;
@@ -203,7 +203,7 @@ public class MainSceneBase : MonoBehaviour
     void Awake()
     {
         // A "GameManager" object with MainSceneBGM must exist in the scene, or Awake throws here.
-        main_scence_bgm = GameObject.Find("GameManager").GetComponent<MainSceneBGM>();
+        main_scene_bgm = GameObject.Find("GameManager").GetComponent<MainSceneBGM>();
 
         remainingTime = EnemyCreateTime;
 
@@ -237,14 +237,14 @@ public class MainSceneBase : MonoBehaviour
         /* -------------------------------------------------------
          * 前回触った時間からここまでの間の分で敵を生み出す
          * ------------------------------------------------------*/
-        System.DateTime prev_dt = new System.DateTime (1978, 7, 24);
+        System.DateTime base_line_of_time = new System.DateTime (1978, 7, 24);
         DateTime nowDate = System.DateTime.Now;
 
-        var timeSpan = nowDate - prev_dt;
+        var timeSpan = nowDate - base_line_of_time;
 
-        int prev_mitutes = (int)timeSpan.TotalMinutes;
+        int total_mins = (int)timeSpan.TotalMinutes;
         int last_time_int = PlayerPrefs.GetInt("last_touch_now");
-        int sabun_time = last_time_int - prev_mitutes;
+        int sabun_time = last_time_int - total_mins;
 
         // This spawns enemies only when the gap is larger than one, using kind 1, which is the
         // narrower x range.
@@ -294,11 +294,11 @@ public class MainSceneBase : MonoBehaviour
         // On pause only the time is stored. On resume the time away is turned into enemies through
         // CreateEnemyByWaitTime(false), which does not add the saved count again.
         if(pauseStatus) {
-            DateTime prev_dt2 = new DateTime (1978, 7, 24);
-            DateTime nowDate2 = DateTime.Now;
-            var timeSpan2 = nowDate2 - prev_dt2;
-            int prev_mitutes2 = (int)timeSpan2.TotalMinutes;
-            PlayerPrefs.SetInt("last_touch_now", prev_mitutes2);
+            DateTime base_line_of_time = new DateTime (1978, 7, 24);
+            DateTime nowDate = DateTime.Now;
+            var timeSpan = nowDate - base_line_of_time;
+            int total_mins = (int)timeSpan.TotalMinutes;
+            PlayerPrefs.SetInt("last_touch_now", total_mins);
         } else {
             Debug.LogError("OnApplicationPause:Create Enemy");
             CreateEnemyByWaitTime(false);
@@ -314,16 +314,16 @@ public class MainSceneBase : MonoBehaviour
         /* -------------------------------------------------------
          * 前回触った時間からここまでの間の分で敵を生み出す
          * ------------------------------------------------------*/
-        System.DateTime prev_dt = new System.DateTime (1978, 7, 24);
+        System.DateTime base_line_of_time = new System.DateTime (1978, 7, 24);
 
         DateTime nowDate = System.DateTime.Now;
-        var timeSpan = nowDate - prev_dt;
-        int prev_mitutes = (int)timeSpan.TotalMinutes;
+        var timeSpan = nowDate - base_line_of_time;
+        int total_mins = (int)timeSpan.TotalMinutes;
 
         int last_time_int = PlayerPrefs.GetInt("last_touch_now");
 
         Debug.LogError ("keika_time:" + last_time_int);
-        int sabun_time = prev_mitutes - last_time_int;
+        int sabun_time = total_mins - last_time_int;
 
         // 0 means no pause time was ever saved, so no time-away enemies are spawned.
         if(last_time_int == 0){ //最初の一回目だけ0になるから、その場合は0にする
@@ -397,7 +397,7 @@ public class MainSceneBase : MonoBehaviour
         // 2014/0420
         // Feverの場合敵が生まれるスピードを上げる
         if (IsFever) {
-            CheckFerverTimer();
+            CheckFeverTimer();
             // The new interval is only picked up when remainingTime is next refilled. A fever that
             // starts in the middle of a wait still finishes the old wait first.
             EnemyCreateTime = MainSceneBase.ENEMY_CREATE_WHEN_FEVER;
@@ -524,7 +524,7 @@ public class MainSceneBase : MonoBehaviour
                         // next opening of the status view can build them again without duplicates.
                         status_chara_id = 0;
                         status_chara_level = 0;
-                        Destroy(status_cahar_obj);
+                        Destroy(status_chara_obj);
 
                         Destroy(status_chara_num1_bt);
                         Destroy(status_chara_num2_bt);
@@ -602,7 +602,7 @@ public class MainSceneBase : MonoBehaviour
                         // reached, does nothing.
                         bool chk1 = chkStatusBlockCharaSet(status_chara_id, status_chara_level - 1);
                         if (chk1) {
-                            Destroy(status_cahar_obj);
+                            Destroy(status_chara_obj);
                             setStatusBlockCharaObj(status_chara_id, status_chara_level - 1);
                         }
                         break;
@@ -610,7 +610,7 @@ public class MainSceneBase : MonoBehaviour
                     case "Status_btn_next":
                         bool chk2 = chkStatusBlockCharaSet(status_chara_id, status_chara_level + 1);
                         if (chk2) {
-                            Destroy(status_cahar_obj);
+                            Destroy(status_chara_obj);
                             setStatusBlockCharaObj(status_chara_id, status_chara_level + 1);
                         }
                         break;
@@ -628,28 +628,28 @@ public class MainSceneBase : MonoBehaviour
 
                     // Picking a dog from the chooser always shows it at level 1.
                     case "Status_1_on(Clone)":
-                        Destroy(status_cahar_obj);
+                        Destroy(status_chara_obj);
                         status_chara_id = 1;
                         status_chara_level = 1;
                         setStatusBlockCharaObj(status_chara_id, status_chara_level);
                         break;
 
                     case "Status_2_on(Clone)":
-                        Destroy(status_cahar_obj);
+                        Destroy(status_chara_obj);
                         status_chara_id = 2;
                         status_chara_level = 1;
                         setStatusBlockCharaObj(status_chara_id, status_chara_level);
                         break;
 
                     case "Status_3_on(Clone)":
-                        Destroy(status_cahar_obj);
+                        Destroy(status_chara_obj);
                         status_chara_id = 3;
                         status_chara_level = 1;
                         setStatusBlockCharaObj(status_chara_id, status_chara_level);
                         break;
 
                     case "Status_4_on(Clone)":
-                        Destroy(status_cahar_obj);
+                        Destroy(status_chara_obj);
                         status_chara_id = 4;
                         status_chara_level = 1;
                         setStatusBlockCharaObj(status_chara_id, status_chara_level);
@@ -692,25 +692,25 @@ public class MainSceneBase : MonoBehaviour
         }
     }
 
-    void FerverTimeStart()
+    void FeverTimeStart()
     {
         Animator MSFerverAnimator = MSFerverAnime.GetComponent<Animator>();
         MSFerverAnimator.SetBool("IS_FERVER" , true);
-        ferver_time = MainSceneBase.ferver_start_time;
+        fever_time = MainSceneBase.fever_start_time;
         MSIsBtClickProc(true);
         Destroy(MSLevelUpChara);
     }
 
-    void CheckFerverTimer()
+    void CheckFeverTimer()
     {
         if (!IsFever) {
             return;
         }
 
-        this.ferver_time -= Time.deltaTime;
+        this.fever_time -= Time.deltaTime;
 
         // When fever runs out, an interstitial ad is shown 2 seconds later.
-        if (this.ferver_time <= 0f) {
+        if (this.fever_time <= 0f) {
             IsFever = false;
             Animator MSFerverAnimator = MSFerverAnime.GetComponent<Animator>();
             MSFerverAnimator.SetBool("IS_FERVER" , false);
@@ -765,8 +765,8 @@ public class MainSceneBase : MonoBehaviour
     /// <summary>
     /// 移動範囲を決める処理
     /// </summary>
-    /// <param name="traget_obj"></param>
-    void makeMoveRangePos(GameObject traget_obj)
+    /// <param name="target_obj"></param>
+    void makeMoveRangePos(GameObject target_obj)
     {
         //3分の1の確率で特定レンジの範囲内に移動先をランダムに決める
         int randomNumber = UnityEngine.Random.Range(1, 4 );
@@ -775,8 +775,8 @@ public class MainSceneBase : MonoBehaviour
             int MoveCharaRangeY = UnityEngine.Random.Range(MyDogMoveMinY, MyDogMoveMaxY);
 
             // 2014/11/13 仕様変更 ギャルのところまであるいていく
-            Vector2 traget_dog_pos = traget_obj.transform.position;
-            Animator m_dog_ani = traget_obj.GetComponent<Animator>();
+            Vector2 target_dog_pos = target_obj.transform.position;
+            Animator m_dog_ani = target_obj.GetComponent<Animator>();
 
             // While a girl is allowed, the dog heads for any girl on screen instead. If several
             // exist, the one checked last (dog14, then dog13, then dog12) wins. Her position is
@@ -816,7 +816,7 @@ public class MainSceneBase : MonoBehaviour
             m_dog_ani.SetBool("R_WARK" , true);
             // The direction comes from the dog's current position compared with the target. Equal
             // counts as moving left or down.
-            if (traget_dog_pos.x >= MoveCharaRangeX) {
+            if (target_dog_pos.x >= MoveCharaRangeX) {
                 MyObjMoveRight = false;
                 m_dog_ani.SetBool("R_WARK" , false);
             } else {
@@ -824,7 +824,7 @@ public class MainSceneBase : MonoBehaviour
                 m_dog_ani.SetBool("R_WARK" , true);
             }
 
-            if (traget_dog_pos.y >= MoveCharaRangeY) {
+            if (target_dog_pos.y >= MoveCharaRangeY) {
                 MyObjMoveTop = false;
             } else {
                 MyObjMoveTop = true;
@@ -838,10 +838,10 @@ public class MainSceneBase : MonoBehaviour
         TextAsset texts = Instantiate(Resources.Load("Xml/MyDogs")) as TextAsset;
         XmlDocument doc = new XmlDocument();
         doc.LoadXml(texts.text);
-        XmlNodeList MyDog = doc.GetElementsByTagName("MyDog");
+        XmlNodeList MyDogs = doc.GetElementsByTagName("MyDog");
 
-        foreach (XmlNode MyDogs in MyDog) {
-            XmlNode MyDogNode = MyDogs.FirstChild;
+        foreach (XmlNode MyDog in MyDogs) {
+            XmlNode MyDogNode = MyDog.FirstChild;
             int SaveCount = 0;
             // Reads at most ten children of each MyDog node.
             while (true) {
@@ -870,15 +870,15 @@ public class MainSceneBase : MonoBehaviour
             GameObject newEnemyDog;
             // Random.Range with ints excludes the maximum. This draws 1 to 29, so a rare dog comes
             // about once in 29 spawns.
-            int rareRandemeNum = UnityEngine.Random.Range(1, 30);	//レアの出現確立を下げる
-            if (rareRandemeNum == 1) {
+            int rareRandomNum = UnityEngine.Random.Range(1, 30);	//レアの出現確立を下げる
+            if (rareRandomNum == 1) {
                 // 1 to 14: 10 gives dog11, 14 gives dog10 and the rest give dog9.
-                int rareRandemeNum2 = UnityEngine.Random.Range(1, 15);
+                int rareKindRandomNum = UnityEngine.Random.Range(1, 15);
 
-                if (rareRandemeNum2 == 10) {
+                if (rareKindRandomNum == 10) {
                     newEnemyDog = (GameObject)Instantiate(MSRareEnemy03Prefab);
                     newEnemyDog.name = "dog11";
-                } else if (rareRandemeNum2 <= 13) {
+                } else if (rareKindRandomNum <= 13) {
                     newEnemyDog = (GameObject)Instantiate(MSRareEnemy01Prefab);
                     newEnemyDog.name = "dog9";
                 } else {
@@ -889,66 +889,66 @@ public class MainSceneBase : MonoBehaviour
                 // This draws 1 to level minus 1. At level 1 the range is empty and Unity returns
                 // the minimum, so only Enemy01 appears. Higher levels widen the pool one kind at a
                 // time.
-                int ranRandemeNum = UnityEngine.Random.Range(1, user_chara_level);
-                if (ranRandemeNum == 1) {
+                int kindRandomNum = UnityEngine.Random.Range(1, user_chara_level);
+                if (kindRandomNum == 1) {
                     newEnemyDog = (GameObject)Instantiate(MSEnemy01Prefab);
-                } else if (ranRandemeNum == 2) {
+                } else if (kindRandomNum == 2) {
                     newEnemyDog = (GameObject)Instantiate(MSEnemy02Prefab);
-                } else if (ranRandemeNum == 3) {
+                } else if (kindRandomNum == 3) {
                     newEnemyDog = (GameObject)Instantiate(MSEnemy03Prefab);
-                } else if (ranRandemeNum == 4) {
+                } else if (kindRandomNum == 4) {
                     newEnemyDog = (GameObject)Instantiate(MSEnemy04Prefab);
-                } else if (ranRandemeNum == 5) {
+                } else if (kindRandomNum == 5) {
                     newEnemyDog = (GameObject)Instantiate(MSEnemy05Prefab);
-                } else if (ranRandemeNum == 6) {
+                } else if (kindRandomNum == 6) {
                     newEnemyDog = (GameObject)Instantiate(MSEnemy06Prefab);
-                } else if (ranRandemeNum == 7) {
+                } else if (kindRandomNum == 7) {
                     newEnemyDog = (GameObject)Instantiate(MSEnemy07Prefab);
                 } else {
                     newEnemyDog = (GameObject)Instantiate(MSEnemy08Prefab);
                 }
 
                 // The name "dogN" matches the kind drawn. Other code finds dogs by these names.
-                newEnemyDog.name = "dog" + ranRandemeNum;
+                newEnemyDog.name = "dog" + kindRandomNum;
             }
             // Picks one of two spawn sides with equal odds.
-            int ranRandemeNum1 = UnityEngine.Random.Range(0, 2);
-            if (ranRandemeNum1 == 1) {
-                Vector3 vRC01Position = newEnemyDog.transform.position;
+            int sideRandomNum = UnityEngine.Random.Range(0, 2);
+            if (sideRandomNum == 1) {
+                Vector3 newEnemyPos = newEnemyDog.transform.position;
                 if (kind == 1) {
-                    vRC01Position.x = UnityEngine.Random.Range(MINX_KIND_1, MAXX_KIND_1);
+                    newEnemyPos.x = UnityEngine.Random.Range(MINX_KIND_1, MAXX_KIND_1);
                 } else {
-                    vRC01Position.x = UnityEngine.Random.Range(MAXX_KIND_0, MAXX_KIND_0);
+                    newEnemyPos.x = UnityEngine.Random.Range(MAXX_KIND_0, MAXX_KIND_0);
                 }
 
                 // Spawn height is the same band on both sides, from -3.4 to 5.5.
-                vRC01Position.y = UnityEngine.Random.Range(-3.4f, 5.5f);
-                newEnemyDog.transform.position = vRC01Position;
+                newEnemyPos.y = UnityEngine.Random.Range(-3.4f, 5.5f);
+                newEnemyDog.transform.position = newEnemyPos;
                 newEnemyDog.AddComponent<MainSceneEnemy>();
-                Animator RangeChara01Animator = newEnemyDog.GetComponent<Animator>();
+                Animator newEnemyAnimator = newEnemyDog.GetComponent<Animator>();
                 // A dog placed left of centre is set to walk right, and one on the right walks
                 // left.
-                if (vRC01Position.x >= 0) {
-                    RangeChara01Animator.SetBool("R_WALK" , false);
+                if (newEnemyPos.x >= 0) {
+                    newEnemyAnimator.SetBool("R_WALK" , false);
                 } else {
-                    RangeChara01Animator.SetBool("R_WALK" , true);
+                    newEnemyAnimator.SetBool("R_WALK" , true);
                 }
             } else {
-                Vector3 vRC01Position = newEnemyDog.transform.position;
+                Vector3 newEnemyPos = newEnemyDog.transform.position;
                 if (kind == 1) {
-                    vRC01Position.x = UnityEngine.Random.Range(MINX_KIND_1, MAXX_KIND_1);
+                    newEnemyPos.x = UnityEngine.Random.Range(MINX_KIND_1, MAXX_KIND_1);
                 } else {
-                    vRC01Position.x = UnityEngine.Random.Range(MINX_KIND_0, MINX_KIND_0);
+                    newEnemyPos.x = UnityEngine.Random.Range(MINX_KIND_0, MINX_KIND_0);
                 }
 
-                vRC01Position.y = UnityEngine.Random.Range(-3.4f, 5.5f);
-                newEnemyDog.transform.position = vRC01Position;
+                newEnemyPos.y = UnityEngine.Random.Range(-3.4f, 5.5f);
+                newEnemyDog.transform.position = newEnemyPos;
                 newEnemyDog.AddComponent<MainSceneEnemy>();
-                Animator RangeChara01Animator = newEnemyDog.GetComponent<Animator>();
-                if (vRC01Position.x >= 0) {
-                    RangeChara01Animator.SetBool("R_WALK" , false);
+                Animator newEnemyAnimator = newEnemyDog.GetComponent<Animator>();
+                if (newEnemyPos.x >= 0) {
+                    newEnemyAnimator.SetBool("R_WALK" , false);
                 } else {
-                    RangeChara01Animator.SetBool("R_WALK" , true);
+                    newEnemyAnimator.SetBool("R_WALK" , true);
                 }
             }
         }
@@ -962,11 +962,11 @@ public class MainSceneBase : MonoBehaviour
         GameObject girl;
         // Draws 0 to 19. 19 gives dog14 (1 in 20), 0 to 9 give dog12 (10 in 20), and 10 to 18 give
         // dog13 (9 in 20).
-        int ranRandemeNum2 = UnityEngine.Random.Range(0, 20);
-        if (ranRandemeNum2 > 18) {
+        int girlKindRandomNum = UnityEngine.Random.Range(0, 20);
+        if (girlKindRandomNum > 18) {
             girl = (GameObject)Instantiate(MSGirl03Prefab);
             girl.name = "dog14";
-        } else if (ranRandemeNum2 <= 9) {
+        } else if (girlKindRandomNum <= 9) {
             girl = (GameObject)Instantiate(MSGirl01Prefab);
             girl.name = "dog12";
         } else {
@@ -1458,14 +1458,14 @@ public class MainSceneBase : MonoBehaviour
     /// <summary>
     /// ステータスブロックに設置する犬をセットする
     /// </summary>
-    private bool chkStatusBlockCharaSet(int select_chra_id, int select_chara_level)
+    private bool chkStatusBlockCharaSet(int select_chara_id, int select_chara_level)
     {
         // 確認用の処理
-        if (select_chra_id <= 0) {
+        if (select_chara_id <= 0) {
             return false;
         }
 
-        if (select_chra_id > 4) {
+        if (select_chara_id > 4) {
             return false;
         }
 
@@ -1477,7 +1477,7 @@ public class MainSceneBase : MonoBehaviour
             return false;
         }
 
-        if (select_chra_id == 1) {
+        if (select_chara_id == 1) {
             int check_cnt1 = PlayerPrefs.GetInt("CLEAR_1");
             if (check_cnt1 == 1) {
                 return true;
@@ -1493,7 +1493,7 @@ public class MainSceneBase : MonoBehaviour
             }
         }
 
-        if (select_chra_id == 2) {
+        if (select_chara_id == 2) {
             int check_cnt2 = PlayerPrefs.GetInt("CLEAR_2");
             if (check_cnt2 == 1) {
                 return true;
@@ -1509,7 +1509,7 @@ public class MainSceneBase : MonoBehaviour
             }
         }
 
-        if (select_chra_id == 3) {
+        if (select_chara_id == 3) {
             int check_cnt3 = PlayerPrefs.GetInt("CLEAR_3");
             if (check_cnt3 == 1) {
                 return true;
@@ -1608,14 +1608,14 @@ public class MainSceneBase : MonoBehaviour
     /// <summary>
     /// Ids outside 1 to 4 and levels below 1 change nothing. Levels above 8 are shown as 8.
     /// </summary>
-    public void setStatusBlockCharaObj(int select_chra_id, int select_chara_level)
+    public void setStatusBlockCharaObj(int select_chara_id, int select_chara_level)
     {
         // 確認用の処理
-        if (select_chra_id <= 0) {
+        if (select_chara_id <= 0) {
             return;
         }
 
-        if (select_chra_id > 4) {
+        if (select_chara_id > 4) {
             return;
         }
 
@@ -1623,15 +1623,15 @@ public class MainSceneBase : MonoBehaviour
             return;
         }
 
-        if (select_chra_id > 4) {
-            select_chra_id = 4;
+        if (select_chara_id > 4) {
+            select_chara_id = 4;
         }
 
         if (select_chara_level > 8) {
             select_chara_level = 8;
         }
 
-        status_cahar_obj = (GameObject)Instantiate(Resources.Load("Prefabs/Dogs/MyDogs/" + select_chra_id + "/" + select_chara_level));
+        status_chara_obj = (GameObject)Instantiate(Resources.Load("Prefabs/Dogs/MyDogs/" + select_chara_id + "/" + select_chara_level));
 
         int setCalcSize = this.changeFontSize(23);
         MSStatusName.fontSize = setCalcSize;
@@ -1639,7 +1639,7 @@ public class MainSceneBase : MonoBehaviour
         setCalcSize = this.changeFontSize(20);
         MSStatusDescription.fontSize = setCalcSize;
 
-        if (select_chra_id == 1) {
+        if (select_chara_id == 1) {
             if (select_chara_level == 1) {
                 MSStatusName.text = "胎儿";
                 MSStatusDescription.text = "预产期还没到，\n就糊里糊涂地溜了出来。\n对不起哦～长得那么瘦小。";
@@ -1674,7 +1674,7 @@ public class MainSceneBase : MonoBehaviour
             }
         }
 
-        if (select_chra_id == 2) {
+        if (select_chara_id == 2) {
             if (select_chara_level == 1) {
                 MSStatusName.text = "胎儿";
                 MSStatusDescription.text = "预产期还没到，\n就糊里糊涂地溜了出来。\n对不起哦～长得那么瘦小。";
@@ -1709,7 +1709,7 @@ public class MainSceneBase : MonoBehaviour
             }
         }
 
-        if (select_chra_id == 3) {
+        if (select_chara_id == 3) {
             if (select_chara_level == 1) {
                 MSStatusName.text = "胎儿";
                 MSStatusDescription.text = "预产期还没到，\n就糊里糊涂地溜了出来。\n对不起哦～长得那么瘦小。";
@@ -1744,7 +1744,7 @@ public class MainSceneBase : MonoBehaviour
             }
         }
 
-        if (select_chra_id == 4) {
+        if (select_chara_id == 4) {
             if (select_chara_level == 1) {
                 MSStatusName.text = "胎儿";
                 MSStatusDescription.text = "预产期还没到，\n就糊里糊涂地溜了出来。\n对不起哦～长得那么瘦小。";
@@ -1781,16 +1781,16 @@ public class MainSceneBase : MonoBehaviour
 
         // The selection is only recorded when the prefab loaded, so prev and next keep working
         // from the last dog actually shown.
-        if (status_cahar_obj != null) {
-            status_chara_id = select_chra_id;
+        if (status_chara_obj != null) {
+            status_chara_id = select_chara_id;
             status_chara_level = select_chara_level;
 
             Vector2 vScoPos;
             vScoPos.x = 0f;
             vScoPos.y = 2.68f;
-            status_cahar_obj.transform.position = vScoPos;
-            status_cahar_obj.renderer.sortingLayerName = "Ui_button2";
-            status_cahar_obj.renderer.sortingOrder = 5;
+            status_chara_obj.transform.position = vScoPos;
+            status_chara_obj.renderer.sortingLayerName = "Ui_button2";
+            status_chara_obj.renderer.sortingOrder = 5;
         }
     }
 
@@ -1799,8 +1799,8 @@ public class MainSceneBase : MonoBehaviour
     /// </summary>
     public void setStatusBlockCharaObj()
     {
-        status_cahar_obj = (GameObject)Instantiate(Resources.Load("Prefabs/Dogs/MyDogs/1/1"));
-        if (status_cahar_obj != null) {
+        status_chara_obj = (GameObject)Instantiate(Resources.Load("Prefabs/Dogs/MyDogs/1/1"));
+        if (status_chara_obj != null) {
             MSStatusDescription.enabled = true;
             MSStatusName.enabled = true;
 
@@ -1820,9 +1820,9 @@ public class MainSceneBase : MonoBehaviour
 
             vScoPos.x = 0f;
             vScoPos.y = 2.68f;
-            status_cahar_obj.transform.position = vScoPos;
-            status_cahar_obj.renderer.sortingLayerName = "Ui_button2";
-            status_cahar_obj.renderer.sortingOrder = 5;
+            status_chara_obj.transform.position = vScoPos;
+            status_chara_obj.renderer.sortingLayerName = "Ui_button2";
+            status_chara_obj.renderer.sortingOrder = 5;
         }
     }
 
@@ -1838,7 +1838,7 @@ public class MainSceneBase : MonoBehaviour
         // Fever lasts 15 seconds. During fever enemies come every 0.5 seconds, and the buttons are
         // opened again.
         Debug.Log("FEVER!!!!!!!!!");
-        FerverTimeStart();
+        FeverTimeStart();
         IsFever = true;
 
         Animator MSSocalPopupAnimator = MSSocalPopup.GetComponent<Animator>();

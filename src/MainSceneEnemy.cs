@@ -204,17 +204,17 @@ public class MainSceneEnemy : MonoBehaviour {
 			if(me.GetCollectionDogsByPPrefs("get_"+name) != 1){
 				me.SetCollectionDogs("get_"+name);
 
-				string str1 = PlayerPrefs.GetString("NewGetCharaIds");
-				Debug.Log("str1:::"+str1);			
+				string new_get_chara_ids = PlayerPrefs.GetString("NewGetCharaIds");
+				Debug.Log("str1:::"+new_get_chara_ids);			
 
 				// "_" plus the name is appended to the list.
-				if(str1.Length == 0){
-					str1 = str1 +"_" +name;
-					Debug.Log("str2:::"+str1);	
+				if(new_get_chara_ids.Length == 0){
+					new_get_chara_ids = new_get_chara_ids +"_" +name;
+					Debug.Log("str2:::"+new_get_chara_ids);	
 
-					PlayerPrefs.SetString("NewGetCharaIds",str1);
+					PlayerPrefs.SetString("NewGetCharaIds",new_get_chara_ids);
 				}else{
-					PlayerPrefs.SetString("NewGetCharaIds",str1 +"_" +name);
+					PlayerPrefs.SetString("NewGetCharaIds",new_get_chara_ids +"_" +name);
 				}
 			}
 

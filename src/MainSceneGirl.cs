@@ -73,7 +73,7 @@ public class MainSceneGirl : MonoBehaviour {
 		moveParticle();
 		
 		
-		var randomSin = Random.value;
+		var randomStep = Random.value;
 		
 		girl_now_pos = this.transform.position;
 		
@@ -81,7 +81,7 @@ public class MainSceneGirl : MonoBehaviour {
 		// character keeps heading left. Escaping characters skip this step because their target is
 		// fixed below.
 		if(IsAlive && this.tag != "EscapeGog"){
-			target.x -= randomSin;
+			target.x -= randomStep;
 		}
 
 		

@@ -1,6 +1,6 @@
 /*
  * Awake keeps the hosting GameObject in a static field. The static bridge methods only log, and
- * getDeviceTokenByNetive always returns null.
+ * getDeviceTokenByNative always returns null.
  */
 using UnityEngine;
 
@@ -21,8 +21,8 @@ public class NativeMethod : MonoBehaviour {
 	
 	/*OperateToBridge*/
 	//デバイストークンを取得
-	public static string getDeviceTokenByNetive() {
-		Debug.Log("getDeviceTokenByNetive");
+	public static string getDeviceTokenByNative() {
+		Debug.Log("getDeviceTokenByNative");
 		return null;
 	}
 }

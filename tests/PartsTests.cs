@@ -57,7 +57,7 @@ public class PartsTests : GameTest
 		Assert.Contains("CallFuncA", EngineHost.Lines);
 		Assert.Contains("CallFuncA00", EngineHost.Lines);
 		Assert.Contains("getDeviceToken", EngineHost.Lines);
-		Assert.Null(NativeMethod.getDeviceTokenByNetive());
+		Assert.Null(NativeMethod.getDeviceTokenByNative());
 	}
 
 	[Fact]
