@@ -26,8 +26,8 @@ public class RecomendSceneBase : MonoBehaviour {
 		int baseFont = 13;
 		// Font size scales linearly with width from 13 at 480 pixels. On a 720-pixel-wide screen
 		// the ratio is 1.5 and the size is 19 after truncation.
-		float l = Screen.width/baseW;
-		int fontSize = (int)(baseFont * l);
+		float wStandardRate = Screen.width/baseW;
+		int fontSize = (int)(baseFont * wStandardRate);
 		Site1Desc.fontSize = fontSize;
 		Site2Desc.fontSize = fontSize;
 		Site3Desc.fontSize = fontSize;
